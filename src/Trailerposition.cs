@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks the truck's trailer position.
+/// </summary>
+public class Trailerposition : MonoBehaviour {
+}
