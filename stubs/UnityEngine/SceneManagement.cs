@@ -85,10 +85,13 @@ namespace UnityEngine.SceneManagement {
 			return objects.Where (o => o.activeSelf).SelectMany (o => o.components.OfType<MonoBehaviour> ()).Where (b => b.enabled).ToList ();
 		}
 
-		static void Call (MonoBehaviour behaviour, string method) {
+		/// <summary>
+		/// Calls the behaviour's method of that name, private or public, where it has one.
+		/// </summary>
+		internal static void Call (MonoBehaviour behaviour, string method, params object[] args) {
 			MethodInfo info = behaviour.GetType ().GetMethod (method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (info != null && !behaviour.destroyed) {
-				info.Invoke (behaviour, null);
+			if (info != null) {
+				info.Invoke (behaviour, args);
 			}
 		}
 	}

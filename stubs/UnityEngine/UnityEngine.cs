@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine {
@@ -66,10 +65,7 @@ namespace UnityEngine {
 		/// </summary>
 		public void SendMessage (string methodName, object value) {
 			foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour> ().ToList ()) {
-				MethodInfo method = behaviour.GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				if (method != null) {
-					method.Invoke (behaviour, new[] { value });
-				}
+				SceneManager.Call (behaviour, methodName, value);
 			}
 		}
 
