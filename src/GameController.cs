@@ -124,7 +124,7 @@ public class GameController : MonoBehaviour {
 			p = 0;
 		}
 		if(MadLevelManager.MadLevel.arguments == "L2"){
-			Truck1.position = Truckpos[4].transform.position;
+			Truck1.position = Truckpos[1].transform.position;
 			Truck1.Rotate(0,270,0);
 			count = 5;
 			MyTimer = 300f;
@@ -164,7 +164,7 @@ public class GameController : MonoBehaviour {
 			p = 0;
 		}
 		if (MadLevelManager.MadLevel.arguments == "L7") {
-			Truck1.position = Truckpos [10].transform.position;
+			Truck1.position = Truckpos [6].transform.position;
 			Truck1.Rotate (0, 270, 0);
 			count = 5;
 			MyTimer = 300f;

@@ -130,6 +130,8 @@ public class GameTests {
 		Assert.True (game.Truckpark [3].activeSelf);
 		Assert.False (game.Truckpark [1].activeSelf);
 		Assert.Equal (1, Count ("Ad placement loading"));
+		Assert.Equal ("(10, 0, 0)", Level ("Level 2").Truck1.position.ToString ());
+		Assert.Equal ("(60, 0, 0)", Level ("Level 7").Truck1.position.ToString ());
 	}
 
 	[Fact]
