@@ -644,8 +644,7 @@ public class GameController : MonoBehaviour {
 			// Seting up Timer and passing it to string.
 			MyTimer -= Time.deltaTime; // minuse per sec.
 			// Shows whole seconds by flooring, e.g. 123.7 shows 123.
-			int MinutesLiftInt = Mathf.FloorToInt (MyTimer);
-			timeMins.text = MinutesLiftInt.ToString ();
+			timeMins.text = Mathf.FloorToInt (MyTimer).ToString ();
 		}
 		if (MyTimer < 1f) { // Seting up failed func.
 		MyTimer = 0f;
