@@ -44,7 +44,7 @@ public class GameController : MonoBehaviour {
 	public bool FailTrig;	// For "Failed Screen".
 	public Animator bottomanim;	// For Counter Animation.
 	public GameObject[] cpark;	// Car Parking.
-	Car carg;
+	Car car;
 	public GameObject[] rb;	// "RigidBody" Controll over all parking used for detected enviroment.
 	public float MyTimer;	// Timer-Game-Time-Limit & Elapsed time.
 	private float TimeInSeconds;	// Not in use.
@@ -98,7 +98,7 @@ public class GameController : MonoBehaviour {
 		totalscore = PlayerPrefs.GetInt ("Totalscore");
 		txtscore.text = totalscore.ToString();
 		Trscript = FindObjectOfType (typeof(Trailerposition))as Trailerposition;
-		carg = FindObjectOfType (typeof(Car)) as Car;
+		car = FindObjectOfType (typeof(Car)) as Car;
 		// Loops over cCam.Length but also indexes CarControl, so CarControl must have at least as
 		// many entries as cCam.
 		for (int n = 0; n < cCam.Length; n++) {
@@ -454,38 +454,38 @@ public class GameController : MonoBehaviour {
 			if(count == 1){
 				PlayerPrefs.SetInt ("Levelscore", 400);
 		}
-		int a = PlayerPrefs.GetInt ("Levelscore");
+		int lifescore = PlayerPrefs.GetInt ("Levelscore");
 
 	// Seting up score according elapsed time.
 		if (MyTimer >= 200) 
 		{
 
-			PlayerPrefs.SetInt ("Levelscore", a + 500);
+			PlayerPrefs.SetInt ("Levelscore", lifescore + 500);
 		}
 		if (MyTimer >= 150 && MyTimer<200) 
 		{
 		
-			PlayerPrefs.SetInt ("Levelscore", a + 400);
+			PlayerPrefs.SetInt ("Levelscore", lifescore + 400);
 		}
 		if (MyTimer >= 100 && MyTimer < 150) 
 		{
 		
-			PlayerPrefs.SetInt ("Levelscore", a + 300);
+			PlayerPrefs.SetInt ("Levelscore", lifescore + 300);
 		}
 		if (MyTimer >= 50 && MyTimer < 100) 
 		{
 		
-			PlayerPrefs.SetInt ("Levelscore", a + 200);
+			PlayerPrefs.SetInt ("Levelscore", lifescore + 200);
 		}
 		if (MyTimer >= 25 &&MyTimer < 50) 
 		{
 		
-			PlayerPrefs.SetInt ("Levelscore", a + 100);
+			PlayerPrefs.SetInt ("Levelscore", lifescore + 100);
 		}
 		if (MyTimer>0 &&MyTimer < 25) 
 		{
 
-			PlayerPrefs.SetInt ("Levelscore", a + 50);
+			PlayerPrefs.SetInt ("Levelscore", lifescore + 50);
 		}
 		// Set values accoradingly.
 		txtscore.text = totalscore.ToString ();

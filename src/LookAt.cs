@@ -6,19 +6,19 @@ using UnityEngine;
 /// </summary>
 public class LookAt : MonoBehaviour {
 	public Transform[] target;
-	GameController gamobj;
+	GameController gameController;
 	public int loc;
 	void Start () 
 	{
 
-		gamobj = FindObjectOfType(typeof(GameController)) as GameController;
+		gameController = FindObjectOfType(typeof(GameController)) as GameController;
 	
 	}
 
 	void Update () 
 	{
-		if (gamobj.q == 1) {
-			transform.LookAt (target [gamobj.p1]);
+		if (gameController.q == 1) {
+			transform.LookAt (target [gameController.p1]);
 		}
 		else {
 			// Uses a fixed target once q leaves 1, so target needs at least 9 entries.
